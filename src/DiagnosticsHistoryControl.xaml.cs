@@ -13,14 +13,11 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
     using uFdiUIP.Core;
     using uFdiUIP.Core.Common;
     using uFdiUIP.Core.Delegates;
-    using uFdiUIP.Core.Interfaces;
     using uFdiUIP.Core.Log;
     using uFdiUIP.DataTypes;
-    using uFdiUIP.DataTypes.AccessLevel;
     using uFdiUIP.DataTypes.Data;
     using uFdiUIP.DataTypes.DataValues;
     using uFdiUIP.DataTypes.DiagnosticInfo;
-    using uFdiUIP.DataTypes.IDENTIFICATION;
     using uFdiUIP.DataTypes.LocalizedText;
 
     /// <summary>
