@@ -491,10 +491,10 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                     _Log.Error("Load Diagnostics History : ReadAsync or ReadAsync.ResultCollection is Null.", LogType.ApplicationLog);
                     lblStatus.Content = "Unable to load Data. Error - " + ex.Message;
                     lblStatus.Visibility = Visibility.Visible;
+                    pbIndicator.Visibility = Visibility.Hidden;
                 }
 
-                // The buttons are re-enabled on both the success and the exception path. The
-                // progress bar is hidden only by UpdateDiagnosisHistory.
+                // The buttons are re-enabled on both the success and the exception path.
                 btnLoadData.IsEnabled = true;
                 btnClearDiagHist.IsEnabled = true;
                 btnSetTimestamp.IsEnabled = true;
@@ -537,10 +537,12 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             {
                 if ((ii & intdiagnosisExt) != 0)
                 {
-                    // Config entries are keyed by BitOffset. The bit index found here must match a
-                    // BitOffset value in the diagnosis XML for the row to show that alarm's text.
+                    // Config entries are keyed by BitOffset. A bit with no matching BitOffset in the
+                    // diagnosis XML has no text or slot, so it gets no row.
                     if (_htReadHistory.ContainsKey(index))
                         htTable = (Hashtable)_htReadHistory[index];
+                    else
+                        continue;
 
                     // SimulationValue is one-based. Subtracting one gives the zero-based slot in
                     // the per-alarm arrays. For example, a SimulationValue of 5 reads slot 4. The
