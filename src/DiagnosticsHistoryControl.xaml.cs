@@ -47,17 +47,6 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
 
         /// Creates Hash table to store node values
         Hashtable _htReadHistory = new Hashtable();
-        /// Temporary Variables for node values
-        string strName;
-        string strCategory;
-        string strPossCause;
-        string strSuggAction;
-        Int32 intIconIndex;
-        Int32 intSeverity;
-        Int32 intBitOffset;
-        Int32 intSimlnBitoffset;
-        string strMoreInfo;
-        string strNamurObjectname;
 
         /// <summary>
         /// Constructor of Diagnostics History Control
@@ -380,7 +369,6 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                     ReadResult resultAlarm1 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory1"); });
                     if (resultAlarm1.GetValue() != null)
                     {
-                        int Alarmhistory1 = Convert.ToInt32(resultAlarm1.GetValue());
                         // Convert.ToByte throws OverflowException for values above 255. The catch
                         // below turns that into a status message.
                         arrbytDiagExtbytes[0] = Convert.ToByte(resultAlarm1.GetValue());
@@ -389,35 +377,30 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                     ReadResult resultAlarm2 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory2"); });
                     if (resultAlarm2.GetValue() != null)
                     {
-                        int Alarmhistory2 = Convert.ToInt32(resultAlarm2.GetValue());
                         arrbytDiagExtbytes[1] = Convert.ToByte(resultAlarm2.GetValue());
                     }
 
                     ReadResult resultAlarm3 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory3"); });
                     if (resultAlarm3.GetValue() != null)
                     {
-                        int Alarmhistory3 = Convert.ToInt32(resultAlarm3.GetValue());
                         arrbytDiagExtbytes[2] = Convert.ToByte(resultAlarm3.GetValue());
                     }
 
                     ReadResult resultAlarm4 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory4"); });
                     if (resultAlarm4.GetValue() != null)
                     {
-                        int Alarmhistory4 = Convert.ToInt32(resultAlarm4.GetValue());
                         arrbytDiagExtbytes[3] = Convert.ToByte(resultAlarm4.GetValue());
                     }
 
                     ReadResult resultAlarm5 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory5"); });
                     if (resultAlarm5.GetValue() != null)
                     {
-                        int Alarmhistory5 = Convert.ToInt32(resultAlarm5.GetValue());
                         arrbytDiagExtbytes[4] = Convert.ToByte(resultAlarm5.GetValue());
                     }
 
                     ReadResult resultAlarm6 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory6"); });
                     if (resultAlarm6.GetValue() != null)
                     {
-                        int Alarmhistory6 = Convert.ToInt32(resultAlarm6.GetValue());
                         arrbytDiagExtbytes[5] = Convert.ToByte(resultAlarm6.GetValue());
                     }
 
@@ -431,56 +414,48 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                         ReadResult resultAlarmCounter = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmCounter_" + intindex); });
                         if (resultAlarmCounter.GetValue() != null)
                         {
-                            int AlarmCount = Convert.ToInt32(resultAlarmCounter.GetValue());
                             AlarmCounter[intindex] = Convert.ToInt32(resultAlarmCounter.GetValue());
                         }
 
                         ReadResult resultAlarmValidation = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmValidation_" + intindex); });
                         if (resultAlarmValidation.GetValue() != null)
                         {
-                            int AlarmVal = Convert.ToInt32(resultAlarmValidation.GetValue());
                             AlarmValidation[intindex] = Convert.ToInt32(resultAlarmValidation.GetValue());
                         }
 
                         ReadResult resultAlarmTimeDateday = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmTimeDate_day_" + intindex); });
                         if (resultAlarmTimeDateday.GetValue() != null)
                         {
-                            int AlarmDay = Convert.ToInt32(resultAlarmTimeDateday.GetValue());
                             AlarmTimeDate_day[intindex] = Convert.ToInt32(resultAlarmTimeDateday.GetValue());
                         }
 
                         ReadResult resultAlarmTimeDatemonth = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmTimeDate_month_" + intindex); });
                         if (resultAlarmTimeDatemonth.GetValue() != null)
                         {
-                            int AlarmMonth = Convert.ToInt32(resultAlarmTimeDatemonth.GetValue());
                             AlarmTimeDate_month[intindex] = Convert.ToInt32(resultAlarmTimeDatemonth.GetValue());
                         }
 
                         ReadResult resultAlarmTimeDateyear = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmTimeDate_year_" + intindex); });
                         if (resultAlarmTimeDateyear.GetValue() != null)
                         {
-                            int AlarmYear = Convert.ToInt32(resultAlarmTimeDateyear.GetValue());
                             AlarmTimeDate_year[intindex] = Convert.ToInt32(resultAlarmTimeDateyear.GetValue());
                         }
 
                         ReadResult resultAlarmTimeDatetime = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmTimeDate_time_" + intindex); });
                         if (resultAlarmTimeDatetime.GetValue() != null)
                         {
-                            double AlarmTime = Convert.ToDouble(resultAlarmTimeDatetime.GetValue());
                             AlarmTimeDate_time[intindex] = Convert.ToDouble(resultAlarmTimeDatetime.GetValue());
                         }
 
                         ReadResult resultAlarmTimeCounterDay = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmTimeCounterDay_" + intindex); });
                         if (resultAlarmTimeCounterDay.GetValue() != null)
                         {
-                            int AlarmTimeDay = Convert.ToInt32(resultAlarmTimeCounterDay.GetValue());
                             AlarmTimeCounterDay[intindex] = Convert.ToInt32(resultAlarmTimeCounterDay.GetValue());
                         }
 
                         ReadResult resultAlarmTimeCountermSec = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("AlarmTimeCounterMsec_" + intindex); });
                         if (resultAlarmTimeCountermSec.GetValue() != null)
                         {
-                            int AlarmTimemSec = Convert.ToInt32(resultAlarmTimeCountermSec.GetValue());
                             AlarmTimeCounterMsec[intindex] = Convert.ToInt32(resultAlarmTimeCountermSec.GetValue());
                         }
                     }
@@ -520,7 +495,6 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             UInt64 intdiagnosisExt = 0x00000001;
             UInt64 ii;
             Hashtable htTable = new Hashtable();
-            string strTime = string.Empty;
             string[] strRow = new string[6];
             // Clear record
             if (DiagHistoryList != null)
@@ -558,8 +532,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                     strRow[3] = Device.ResourceProvider.GetString(htTable["SuggestedAction"].ToString());
                     // The totalizer count is shown only when the device marks the slot valid with
                     // a 1. Otherwise the column shows "NA", just like the time and duration.
-                    double result = AlarmValidation[intBitOffset];
-                    if (result == 1)
+                    if (AlarmValidation[intBitOffset] == 1)
                     {
                         strRow[4] = Convert.ToString(_dblAlarmCounter, NumberFormatInfo.CurrentInfo);
                     }
@@ -597,12 +570,10 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         /// <param name="intAlarmnumber"></param>
         private void ReadAlarmCounterAndTimeStamp(int intAlarmnumber)
         {
-            double alarmvalidation = 0;
             _dblAlarmCounter = AlarmCounter[intAlarmnumber];
-            alarmvalidation = AlarmValidation[intAlarmnumber];
             // Timestamps and durations are decoded only for a valid slot. Otherwise both show
             // "NA".
-            if (alarmvalidation == 1)
+            if (AlarmValidation[intAlarmnumber] == 1)
                 GetTimeStampAndAlarmDuration(intAlarmnumber);
             else
             {
@@ -618,18 +589,13 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         /// <returns>TimeStamp and Alarm Duration</returns>
         internal string GetTimeStampAndAlarmDuration(int intAlarmnumber)
         {
-            double time = 0;
-            double timestamp_day = 0;
-            double timestamp_month = 0;
-            double timestamp_year = 0;
-
-            timestamp_day = AlarmTimeDate_day[intAlarmnumber];
-            timestamp_month = AlarmTimeDate_month[intAlarmnumber];
-            timestamp_year = AlarmTimeDate_year[intAlarmnumber];
+            double timestamp_day = AlarmTimeDate_day[intAlarmnumber];
+            double timestamp_month = AlarmTimeDate_month[intAlarmnumber];
+            double timestamp_year = AlarmTimeDate_year[intAlarmnumber];
             // The device year is an offset from 1900, matching what SetTimestamp_Click writes.
             timestamp_year = 1900 + timestamp_year;
 
-            time = AlarmTimeDate_time[intAlarmnumber];
+            double time = AlarmTimeDate_time[intAlarmnumber];
             // This reverses the 1/32 ms encoding used when setting the clock. For example,
             // 1,382,400,000 / 32 = 43,200,000 ms, which shows as 12:00:00.
             time = time / 32; //In milliseconds
@@ -697,31 +663,27 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             xTempNode = GetSpecificNode(xNode, "Name");
             if (xTempNode != null)
             {
-                strName = GetNodeValue(xTempNode);
-                htReadHistory.Add("Name", strName);
+                htReadHistory.Add("Name", GetNodeValue(xTempNode));
             }
             // Category
             xTempNode = GetSpecificNode(xNode, "Category");
             if (xTempNode != null)
             {
-                strCategory = GetNodeValue(xTempNode);
-                htReadHistory.Add("Category", strCategory);
+                htReadHistory.Add("Category", GetNodeValue(xTempNode));
             }
 
             // PossibleCause
             xTempNode = GetSpecificNode(xNode, "PossibleCause");
             if (xTempNode != null)
             {
-                strPossCause = GetNodeValue(xTempNode);
-                htReadHistory.Add("PossibleCause", strPossCause);
+                htReadHistory.Add("PossibleCause", GetNodeValue(xTempNode));
             }
 
             // SuggestedAction
             xTempNode = GetSpecificNode(xNode, "SuggestedAction");
             if (xTempNode != null)
             {
-                strSuggAction = GetNodeValue(xTempNode);
-                htReadHistory.Add("SuggestedAction", strSuggAction);
+                htReadHistory.Add("SuggestedAction", GetNodeValue(xTempNode));
             }
 
             // IconIndex
@@ -730,49 +692,43 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             {
                 // NumberStyles.Number parses using the current culture. It accepts sign, thousands
                 // separators and decimals, and throws on non-numeric text.
-                intIconIndex = Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number);
-                htReadHistory.Add("IconIndex", intIconIndex);
+                htReadHistory.Add("IconIndex", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
             }
 
             // SimlnBitoffset
             xTempNode = GetSpecificNode(xNode, "SimulationValue");
             if (xTempNode != null)
             {
-                intSimlnBitoffset = Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number);
-                htReadHistory.Add("SimulationValue", intSimlnBitoffset);
+                htReadHistory.Add("SimulationValue", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
             }
 
             // Severity
             xTempNode = GetSpecificNode(xNode, "Severity");
             if (xTempNode != null)
             {
-                intSeverity = Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number);
-                htReadHistory.Add("Severity", intSeverity);
+                htReadHistory.Add("Severity", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
             }
 
             // NamurObjectName
             xTempNode = GetSpecificNode(xNode, "NamurObjectName");
             if (xTempNode != null)
             {
-                strNamurObjectname = GetNodeValue(xTempNode);
-                htReadHistory.Add("NamurObjectName", strNamurObjectname);
+                htReadHistory.Add("NamurObjectName", GetNodeValue(xTempNode));
             }
 
             // Moreinfo
             xTempNode = GetSpecificNode(xNode, "MoreInfo");
             if (xTempNode != null)
             {
-                strMoreInfo = GetNodeValue(xTempNode);
-                htReadHistory.Add("MoreInfo", strMoreInfo);
+                htReadHistory.Add("MoreInfo", GetNodeValue(xTempNode));
             }
             // BitOffset
             xTempNode = GetSpecificNode(xNode, "BitOffset");
             if (xTempNode != null)
             {
-                intBitOffset = Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number);
                 // An entry is stored only when BitOffset is present, and the other fields are
                 // keyed under it. Hashtable.Add throws if two DiagNodes share a BitOffset.
-                _htReadHistory.Add(intBitOffset, htReadHistory);
+                _htReadHistory.Add(Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number), htReadHistory);
             }
         }
 
@@ -786,12 +742,11 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         {
             if (node == null)
                 return null;
-            if (node.HasChildNodes == true)
+            if (node.HasChildNodes)
             {
                 // The XPath is relative to this node, and only the first match is returned. A node
                 // with no children always yields null.
-                XmlNode xNode = node.SelectSingleNode(strNodeNamePath);
-                return xNode;
+                return node.SelectSingleNode(strNodeNamePath);
             }
             return null;
         }
@@ -819,17 +774,13 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                 xNet1[0] = xNode;
                 return xNet1;
             }
-            Int32 iCount = 0;
-            iCount = GetCountForChildNodes(xNode.ChildNodes, strNodeName);
+            Int32 iCount = GetCountForChildNodes(xNode.ChildNodes, strNodeName);
             // No matching children gives null, not an empty array.
             if (iCount == 0)
                 return null;
             else
             {
-                XmlNode[] xNet = new XmlNode[iCount];
-                // GetChildNodes builds its own array, which replaces the one allocated above.
-                xNet = GetChildNodes(xNode.ChildNodes, strNodeName);
-                return xNet;
+                return GetChildNodes(xNode.ChildNodes, strNodeName);
             }
         }
 
@@ -871,8 +822,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         {
             if (node == null)
                 return null;
-            Int32 iCount = 0;
-            iCount = GetCountForChildNodes(node, str);
+            Int32 iCount = GetCountForChildNodes(node, str);
             if (iCount == 0)
                 return null;
             // A first pass counts the matches so this array is exactly sized. The second pass
