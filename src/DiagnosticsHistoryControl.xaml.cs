@@ -46,7 +46,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         double _dblAlarmCounter;
 
         /// Creates Hash table to store node values
-        Hashtable _htReadHistory = new Hashtable();
+        Hashtable _htDiagnosisConfig = new Hashtable();
 
         /// <summary>
         /// Constructor of Diagnostics History Control
@@ -277,7 +277,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         /// </summary>
         private void LoadDiagnosticsHistory()
         {
-            byte[] arrbytDiagExtbytes;
+            byte[] arrbytAlarmHistory;
 
             if (Controller == null || Controller.Device == null || Controller.ResourceProvider == null)
             {
@@ -295,7 +295,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             pbIndicator.Visibility = Visibility.Visible;
             // The array is eight bytes so BitConverter.ToUInt64 can read it. Only the first six
             // bytes are filled, from alarmHistory1 to alarmHistory6.
-            arrbytDiagExtbytes = new byte[8];
+            arrbytAlarmHistory = new byte[8];
 
             //Load values from device
             //############# With DPI ########################
@@ -371,37 +371,37 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                     {
                         // Convert.ToByte throws OverflowException for values above 255. The catch
                         // below turns that into a status message.
-                        arrbytDiagExtbytes[0] = Convert.ToByte(resultAlarm1.GetValue());
+                        arrbytAlarmHistory[0] = Convert.ToByte(resultAlarm1.GetValue());
                     }
 
                     ReadResult resultAlarm2 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory2"); });
                     if (resultAlarm2.GetValue() != null)
                     {
-                        arrbytDiagExtbytes[1] = Convert.ToByte(resultAlarm2.GetValue());
+                        arrbytAlarmHistory[1] = Convert.ToByte(resultAlarm2.GetValue());
                     }
 
                     ReadResult resultAlarm3 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory3"); });
                     if (resultAlarm3.GetValue() != null)
                     {
-                        arrbytDiagExtbytes[2] = Convert.ToByte(resultAlarm3.GetValue());
+                        arrbytAlarmHistory[2] = Convert.ToByte(resultAlarm3.GetValue());
                     }
 
                     ReadResult resultAlarm4 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory4"); });
                     if (resultAlarm4.GetValue() != null)
                     {
-                        arrbytDiagExtbytes[3] = Convert.ToByte(resultAlarm4.GetValue());
+                        arrbytAlarmHistory[3] = Convert.ToByte(resultAlarm4.GetValue());
                     }
 
                     ReadResult resultAlarm5 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory5"); });
                     if (resultAlarm5.GetValue() != null)
                     {
-                        arrbytDiagExtbytes[4] = Convert.ToByte(resultAlarm5.GetValue());
+                        arrbytAlarmHistory[4] = Convert.ToByte(resultAlarm5.GetValue());
                     }
 
                     ReadResult resultAlarm6 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("alarmHistory6"); });
                     if (resultAlarm6.GetValue() != null)
                     {
-                        arrbytDiagExtbytes[5] = Convert.ToByte(resultAlarm6.GetValue());
+                        arrbytAlarmHistory[5] = Convert.ToByte(resultAlarm6.GetValue());
                     }
 
 
@@ -459,7 +459,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                             AlarmTimeCounterMsec[intindex] = Convert.ToInt32(resultAlarmTimeCountermSec.GetValue());
                         }
                     }
-                    UpdateDiagnosisHistory(arrbytDiagExtbytes);// --> Update Diagnostics History Table
+                    UpdateDiagnosisHistory(arrbytAlarmHistory);// --> Update Diagnostics History Table
                 }
                 catch (Exception ex)
                 {
@@ -482,8 +482,8 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         /// <summary>
         /// Updates the Diagnostics History table from the active alarm bits
         /// </summary>
-        /// <param name="arrbytDiagExtbytes"></param>
-        private void UpdateDiagnosisHistory(byte[] arrbytDiagExtbytes)
+        /// <param name="arrbytAlarmHistory"></param>
+        private void UpdateDiagnosisHistory(byte[] arrbytAlarmHistory)
         {
             if (Device == null || Device.ResourceProvider == null || Definition == null)
             {
@@ -492,8 +492,8 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             }
 
             // The mask starts at bit 0 and is doubled on each pass of the loop.
-            UInt64 intdiagnosisExt = 0x00000001;
-            UInt64 ii;
+            UInt64 intBitMask = 0x00000001;
+            UInt64 intAlarmBits;
             Hashtable htTable = new Hashtable();
             string[] strRow = new string[6];
             // Clear record
@@ -501,30 +501,30 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                 DiagHistoryList.Clear();
 
             // Get bit
-            ii = BitConverter.ToUInt64(arrbytDiagExtbytes, 0);
+            intAlarmBits = BitConverter.ToUInt64(arrbytAlarmHistory, 0);
             
             // Walks the 48 alarm bits that the six alarmHistory bytes supply. The mask doubles on
             // each pass, so index n tests bit n. BitConverter reads little-endian on Windows, so
             // alarmHistory1 holds bits 0–7 and alarmHistory6 holds bits 40–47. Bytes 6 and 7 stay
             // zero.
-            for (int index = 0; index <= 47; index++, intdiagnosisExt *= 2)
+            for (int index = 0; index <= 47; index++, intBitMask *= 2)
             {
-                if ((ii & intdiagnosisExt) != 0)
+                if ((intAlarmBits & intBitMask) != 0)
                 {
                     // Config entries are keyed by BitOffset. A bit with no matching BitOffset in the
                     // diagnosis XML has no text or slot, so it gets no row.
-                    if (_htReadHistory.ContainsKey(index))
-                        htTable = (Hashtable)_htReadHistory[index];
+                    if (_htDiagnosisConfig.ContainsKey(index))
+                        htTable = (Hashtable)_htDiagnosisConfig[index];
                     else
                         continue;
 
                     // SimulationValue is one-based. Subtracting one gives the zero-based slot in
                     // the per-alarm arrays. For example, a SimulationValue of 5 reads slot 4. The
                     // value must fall between 1 and 48, or the array access throws.
-                    int intBitOffset = Convert.ToInt32(htTable["SimulationValue"].ToString(), NumberFormatInfo.CurrentInfo);
-                    intBitOffset--;
+                    int intAlarmnumber = Convert.ToInt32(htTable["SimulationValue"].ToString(), NumberFormatInfo.CurrentInfo);
+                    intAlarmnumber--;
                     //Read AlarmCounter and TimeStamp                 
-                    ReadAlarmCounterAndTimeStamp(intBitOffset);
+                    ReadAlarmCounterAndTimeStamp(intAlarmnumber);
 
                     strRow[0] = _strAlarmTimeStamp;
                     strRow[1] = Device.ResourceProvider.GetString(htTable["Name"].ToString());
@@ -532,7 +532,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                     strRow[3] = Device.ResourceProvider.GetString(htTable["SuggestedAction"].ToString());
                     // The totalizer count is shown only when the device marks the slot valid with
                     // a 1. Otherwise the column shows "NA", just like the time and duration.
-                    if (AlarmValidation[intBitOffset] == 1)
+                    if (AlarmValidation[intAlarmnumber] == 1)
                     {
                         strRow[4] = Convert.ToString(_dblAlarmCounter, NumberFormatInfo.CurrentInfo);
                     }
@@ -645,7 +645,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             xdDoc.Load(strFile);
             // Get required node details
             XmlNode[] xResult = GetSpecificNode(xdDoc, "Diagnosis", "DiagNode");
-            // Each DiagNode child of the Diagnosis element becomes one entry in _htReadHistory.
+            // Each DiagNode child of the Diagnosis element becomes one entry in _htDiagnosisConfig.
             foreach (XmlNode xNode in xResult)
                 StoreNodeData(xNode);
         }
@@ -657,33 +657,33 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
         private void StoreNodeData(XmlNode xNode)
         {
             XmlNode xTempNode = null;
-            Hashtable htReadHistory = new Hashtable();
+            Hashtable htNodeData = new Hashtable();
 
             // Name
             xTempNode = GetSpecificNode(xNode, "Name");
             if (xTempNode != null)
             {
-                htReadHistory.Add("Name", GetNodeValue(xTempNode));
+                htNodeData.Add("Name", GetNodeValue(xTempNode));
             }
             // Category
             xTempNode = GetSpecificNode(xNode, "Category");
             if (xTempNode != null)
             {
-                htReadHistory.Add("Category", GetNodeValue(xTempNode));
+                htNodeData.Add("Category", GetNodeValue(xTempNode));
             }
 
             // PossibleCause
             xTempNode = GetSpecificNode(xNode, "PossibleCause");
             if (xTempNode != null)
             {
-                htReadHistory.Add("PossibleCause", GetNodeValue(xTempNode));
+                htNodeData.Add("PossibleCause", GetNodeValue(xTempNode));
             }
 
             // SuggestedAction
             xTempNode = GetSpecificNode(xNode, "SuggestedAction");
             if (xTempNode != null)
             {
-                htReadHistory.Add("SuggestedAction", GetNodeValue(xTempNode));
+                htNodeData.Add("SuggestedAction", GetNodeValue(xTempNode));
             }
 
             // IconIndex
@@ -692,35 +692,35 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             {
                 // NumberStyles.Number parses using the current culture. It accepts sign, thousands
                 // separators and decimals, and throws on non-numeric text.
-                htReadHistory.Add("IconIndex", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
+                htNodeData.Add("IconIndex", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
             }
 
             // SimlnBitoffset
             xTempNode = GetSpecificNode(xNode, "SimulationValue");
             if (xTempNode != null)
             {
-                htReadHistory.Add("SimulationValue", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
+                htNodeData.Add("SimulationValue", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
             }
 
             // Severity
             xTempNode = GetSpecificNode(xNode, "Severity");
             if (xTempNode != null)
             {
-                htReadHistory.Add("Severity", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
+                htNodeData.Add("Severity", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
             }
 
             // NamurObjectName
             xTempNode = GetSpecificNode(xNode, "NamurObjectName");
             if (xTempNode != null)
             {
-                htReadHistory.Add("NamurObjectName", GetNodeValue(xTempNode));
+                htNodeData.Add("NamurObjectName", GetNodeValue(xTempNode));
             }
 
             // Moreinfo
             xTempNode = GetSpecificNode(xNode, "MoreInfo");
             if (xTempNode != null)
             {
-                htReadHistory.Add("MoreInfo", GetNodeValue(xTempNode));
+                htNodeData.Add("MoreInfo", GetNodeValue(xTempNode));
             }
             // BitOffset
             xTempNode = GetSpecificNode(xNode, "BitOffset");
@@ -728,7 +728,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
             {
                 // An entry is stored only when BitOffset is present, and the other fields are
                 // keyed under it. Hashtable.Add throws if two DiagNodes share a BitOffset.
-                _htReadHistory.Add(Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number), htReadHistory);
+                _htDiagnosisConfig.Add(Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number), htNodeData);
             }
         }
 
