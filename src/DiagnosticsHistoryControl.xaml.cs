@@ -695,7 +695,7 @@ namespace CorIFHARTDiagnosticsHistoryUIP.Control
                 htNodeData.Add("IconIndex", Int32.Parse(GetNodeValue(xTempNode), NumberStyles.Number));
             }
 
-            // SimlnBitoffset
+            // SimulationValue
             xTempNode = GetSpecificNode(xNode, "SimulationValue");
             if (xTempNode != null)
             {
